@@ -268,8 +268,8 @@ public class game_engine : MonoBehaviour {
 	public void exam_p1_combo(){
 		if(bar_active_index>0)
 		{
-			combo_bar[bar_active_index].SetActive(false);
 			bar_active_index-=1;
+			combo_bar[bar_active_index].SetActive(false);
 		}
 	}
 	//game option
@@ -405,7 +405,7 @@ public class game_engine : MonoBehaviour {
 		}
 	}
 
-	private string url = "http://scores.example/Numberace/caller.php";
+	private string url = "http://www.scoreboard.example/Numberace/caller.php";
 
 	private IEnumerator playerEnding_2p() {
 		yield return new WaitForSeconds(0.65f);
@@ -496,7 +496,7 @@ public class game_engine : MonoBehaviour {
 					destroyNum_p2++;
 					ball_amount_p2--;
 				}
-		GO_combo.SetActive(false);
+		GO_combo_p2.SetActive(false);
 		combo_num_p2=0;
 		}
 		if(SystemInfo.deviceType.ToString()=="Desktop")
@@ -621,13 +621,13 @@ public class game_engine : MonoBehaviour {
 							combo_num_p2++;
 							if(combo_num_p2>=3){
 								the_score_p2+=(combo_num_p2*2);
-								GO_combo.SetActive(true);
-								GO_combo.transform.position=hit.collider.gameObject.transform.position;
+								GO_combo_p2.SetActive(true);
+								GO_combo_p2.transform.position=hit.collider.gameObject.transform.position;
 								StartCoroutine(cleanP2_combo());
 							}
 						}
 						else {
-							GO_combo.SetActive(false);
+							GO_combo_p2.SetActive(false);
 							combo_num_p2=0;
 						}
 						last_time_p2=Time.time;
@@ -873,12 +873,12 @@ public class game_engine : MonoBehaviour {
 									combo_num_p2++;
 									if (combo_num_p2 >= 3) {
 										the_score_p2 += (combo_num_p2 * 2);
-										GO_combo.SetActive (true);
-										GO_combo.transform.position = hit.collider.gameObject.transform.position;
+										GO_combo_p2.SetActive (true);
+										GO_combo_p2.transform.position = hit.collider.gameObject.transform.position;
 										StartCoroutine (cleanP2_combo ());
 									}
 								} else {
-									GO_combo.SetActive (false);
+									GO_combo_p2.SetActive (false);
 									combo_num_p2 = 0;
 								}
 								last_time_p2 = Time.time;
