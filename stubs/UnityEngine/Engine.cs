@@ -37,10 +37,6 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled,
 	}
 
 	public struct Touch
@@ -89,9 +85,7 @@ namespace UnityEngine
 
 	public enum DeviceType
 	{
-		Unknown,
 		Handheld,
-		Console,
 		Desktop,
 	}
 
