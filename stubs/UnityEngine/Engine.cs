@@ -124,6 +124,9 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
+		// How far the point lies from the collider's centre, in the xy plane.
+		internal float DistanceTo(Vector2 point) => ((Vector3)point - (Vector3)(Vector2)transform.position).magnitude;
+
 		internal virtual bool OverlapPoint(Vector2 point) => false;
 	}
 
@@ -132,7 +135,7 @@ namespace UnityEngine
 		public float radius = 0.5f;
 
 		internal override bool OverlapPoint(Vector2 point) =>
-			(new Vector3(point.x, point.y, 0) - new Vector3(transform.position.x, transform.position.y, 0)).magnitude <= radius * Math.Max(Math.Abs(transform.localScale.x), Math.Abs(transform.localScale.y));
+			DistanceTo(point) <= radius * Math.Max(Math.Abs(transform.localScale.x), Math.Abs(transform.localScale.y));
 	}
 
 	public struct RaycastHit2D
@@ -158,7 +161,7 @@ namespace UnityEngine
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D
 		{
 			collider = Runtime.Scene().SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.OverlapPoint(origin))
-				.OrderBy(c => (c.transform.position - new Vector3(origin.x, origin.y, c.transform.position.z)).magnitude).FirstOrDefault(),
+				.OrderBy(c => c.DistanceTo(origin)).FirstOrDefault(),
 		};
 	}
 

@@ -23,20 +23,20 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
+			var source = (GameObject)(Object)original;
+			return Instantiate(original, source.transform.position, source.transform.rotation);
+		}
+
+		// The copy stands at its place before its Awake.
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
 			var copy = Clone((GameObject)(Object)original, null);
 			copy.name = original.name + "(Clone)";
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			Runtime.roots.Add(copy);
 			Runtime.Awake(copy);
 			return (T)(Object)copy;
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			var copy = Instantiate(original);
-			var go = (GameObject)(Object)copy;
-			go.transform.position = position;
-			go.transform.rotation = rotation;
-			return copy;
 		}
 
 		// Copies the object with its children and components; the copy's scripts start afresh.
