@@ -12,6 +12,7 @@ public class Ball_setup : MonoBehaviour
 
     string old_name;
     string old_txt;
+    int marks;
     public GameObject touchwall_effect;
     int ranVal;
 
@@ -53,13 +54,16 @@ public class Ball_setup : MonoBehaviour
 
     }
     /// <summary>
-    /// Saves the current name and text before showing "X". A second call within 0.8 s saves "X" and
-    /// the wrong name, so those are what recover restores.
+    /// Saves the current name and text before showing "X". A call while the mark is still on keeps
+    /// the saved ones.
     /// </summary>
     public void change_name()
     {
-        old_name = gameObject.name;
-        old_txt = gameObject.GetComponentInChildren<TextMesh>().text;
+        if (marks++ == 0)
+        {
+            old_name = gameObject.name;
+            old_txt = gameObject.GetComponentInChildren<TextMesh>().text;
+        }
         gameObject.GetComponentInChildren<TextMesh>().text = "X";
         // Balls tagged p2 get their own marker name.
         if (gameObject.tag != "p2")
@@ -75,10 +79,13 @@ public class Ball_setup : MonoBehaviour
 
     IEnumerator recover()
     {
-        // The wrong mark stays for 0.8 s, then both values are restored.
+        // The wrong mark stays until 0.8 s after the last call, then both values are restored.
         yield return new WaitForSeconds(0.8f);
-        gameObject.GetComponentInChildren<TextMesh>().text = old_txt;
-        gameObject.name = old_name;
+        if (--marks == 0)
+        {
+            gameObject.GetComponentInChildren<TextMesh>().text = old_txt;
+            gameObject.name = old_name;
+        }
     }
 
     void OnCollisionEnter2D(Collision2D pOther)

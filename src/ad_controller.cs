@@ -41,6 +41,10 @@ public class ad_controller : MonoBehaviour {
 
 	}
 	 
+	void OnDestroy () {
+		bannerView.Destroy ();
+		bannerView_2.Destroy ();
+	}
 
 	private void RequestBanner()
 	{

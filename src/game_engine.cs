@@ -361,6 +361,8 @@ public class game_engine : MonoBehaviour {
 
 		if (www.error != null) {
 			Debug.LogError(www.error);
+			UI_end.SetActive(true);
+			UI_score_high.GetComponent<changeTxt>().targetNum=the_score;
 		} else {
 			string txt = www.text;
 			switch (txt) {

@@ -33,7 +33,9 @@ public class get_high_score : MonoBehaviour {
 		// 1000, 2 s, 0.016 s frame gives 8.
 		changeNum = Mathf.Max(1, Mathf.FloorToInt(highScore / end_second * delTime));
 		if(scoreAdd < highScore){
-			count.Play();
+			if(!count.isPlaying){
+				count.Play();
+			}
 			scoreAdd += changeNum;
 			GetComponent<Text> ().text = scoreAdd.ToString();
 		}else {

@@ -117,6 +117,7 @@ public class GameTests : Play
 		Do("call game_engine.resumeGame");
 		Assert.EndsWith("banner Top: hidden\nbanner Bottom: hidden\n", Printed);
 		Start("highscore");
+		Assert.Contains("banner Top: destroyed\nbanner Bottom: destroyed\n", Printed);
 		Assert.Contains("banner Top: shown\nbanner Bottom: shown\n", Printed);
 	}
 

@@ -41,6 +41,15 @@ public class ScoreTests : Play
 	}
 
 	[Fact]
+	public void NewBestWithoutTheServerShowsTheEnd()
+	{
+		PlayOneGame(2);
+		Assert.Equal(20, PlayerPrefs.GetInt("HighScore"));
+		Assert.NotNull(Find("UI_end"));
+		Assert.Equal("20", TextOf("UI_score_high"));
+	}
+
+	[Fact]
 	public void ScoreBelowTheKeptBestShowsTheBest()
 	{
 		StartScoreboard();

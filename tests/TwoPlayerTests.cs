@@ -61,4 +61,12 @@ public class TwoPlayerTests : Play
 		Assert.Null(Find("combo_p2"));
 		Assert.NotNull(Find("combo"));
 	}
+
+	[Fact]
+	public void WrongNumberTappedTwiceStillRecovers()
+	{
+		Start("2player");
+		Do("wait 7.5", "tap wrong", "tap 3", "wait 0.1", "tap wrong", "wait 1");
+		Assert.Equal("3", TextOf("3"));
+	}
 }

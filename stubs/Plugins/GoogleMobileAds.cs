@@ -1,5 +1,5 @@
 // Stand-in for the mobile ads plug-in (GoogleMobileAds.Api): no ad service is reached; each banner keeps its
-// shown or hidden state and prints it when it changes.
+// shown or hidden state and prints it when it changes, and prints when it is destroyed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -36,6 +36,7 @@ namespace GoogleMobileAds.Api
 
 		public void Show() => Set(true);
 		public void Hide() => Set(false);
+		public void Destroy() => Console.WriteLine("banner " + position + ": destroyed");
 
 		void Set(bool value)
 		{

@@ -284,10 +284,10 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 
+		// Starts the clip from its beginning, playing or not.
 		public void Play()
 		{
-			if (!loop || !isPlaying)
-				Console.WriteLine("sound: " + clip?.name);
+			Console.WriteLine("sound: " + clip?.name);
 			isPlaying = loop;
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop (UnityEngine): what a host calls to load a scene and run it
-// frame by frame (Start, invokes, Update, coroutines, then destroys and scene loads at the end of the frame),
+// frame by frame (Start, invokes, Update, coroutines, then destroys with OnDestroy and scene loads at the end of the frame),
 // and the scripts' messages, sent by name as the engine does.
 using System;
 using System.Collections;
@@ -172,6 +172,8 @@ namespace UnityEngine
 		{
 			foreach (var g in Tree(go, false))
 			{
+				foreach (var b in g.components.OfType<MonoBehaviour>().Where(b => b.awoken))
+					Send(b, "OnDestroy");
 				g.destroyed = true;
 				g.components.ForEach(c => c.destroyed = true);
 			}
