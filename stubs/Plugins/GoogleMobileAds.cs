@@ -1,5 +1,5 @@
-// Stand-in for the mobile ads plug-in (GoogleMobileAds.Api): no ad service is reached; each banner keeps its
-// shown or hidden state and prints it when it changes, and prints when it is destroyed.
+// Stand-in for the mobile ads plug-in (GoogleMobileAds.Api): no ad service is reached; each banner prints
+// when it is shown, hidden or destroyed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -26,7 +26,6 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		readonly AdPosition position;
-		public bool shown { get; private set; }
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) => this.position = position;
 
@@ -34,14 +33,10 @@ namespace GoogleMobileAds.Api
 		{
 		}
 
-		public void Show() => Set(true);
-		public void Hide() => Set(false);
-		public void Destroy() => Console.WriteLine("banner " + position + ": destroyed");
+		public void Show() => Print("shown");
+		public void Hide() => Print("hidden");
+		public void Destroy() => Print("destroyed");
 
-		void Set(bool value)
-		{
-			shown = value;
-			Console.WriteLine("banner " + position + ": " + (value ? "shown" : "hidden"));
-		}
+		void Print(string state) => Console.WriteLine("banner " + position + ": " + state);
 	}
 }

@@ -276,7 +276,7 @@ namespace UnityEngine
 	{
 	}
 
-	// Prints the clip's name when it plays; a looping clip prints once until it stops.
+	// Prints the clip's name each time it plays; a looping clip plays on until it stops.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -284,7 +284,7 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 
-		// Starts the clip from its beginning, playing or not.
+		// Starts the clip from its beginning, whether it was playing or not.
 		public void Play()
 		{
 			Console.WriteLine("sound: " + clip?.name);
