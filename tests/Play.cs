@@ -71,7 +71,7 @@ public abstract class Play : IDisposable
 		for (int i = 1; i <= upTo; i++)
 			Do("tap " + i);
 		WaitFor("wrong");
-		Do("tap wrong", "wait 2");
+		Do("tap wrong", "wait 2.5");
 	}
 
 	// The stand-in scoreboard on a free port of this machine, reached as the proxy of the game's requests.
