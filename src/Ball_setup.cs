@@ -94,8 +94,8 @@ public class Ball_setup : MonoBehaviour
         ContactPoint2D contact = pOther.contacts[0];
         // ★★★ 碰撞點: contact.point
         // ★★★ 碰撞平面的法線向量: contact.normal
-        Quaternion contactRotation = Quaternion.FromToRotation(Vector3.up, (Vector3)contact.normal);
-        Vector3 contactPosition = (Vector3)contact.point;
+        Quaternion contactRotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
+        Vector3 contactPosition = contact.point;
 
         // particle off的狀態下不會顯示
         if (!system_config.is_particle_on) return;
@@ -107,13 +107,13 @@ public class Ball_setup : MonoBehaviour
             {
 
 
-                UnityEngine.Object.Instantiate(touchwall_effect, contactPosition, contactRotation);
+                Instantiate(touchwall_effect, contactPosition, contactRotation);
             }
         }
         else if (MeteorLightPrefab != null)
         {
             // Any other object gets the glow matching the color picked in Start.
-            UnityEngine.Object.Instantiate(MeteorLightPrefab, contactPosition, contactRotation);
+            Instantiate(MeteorLightPrefab, contactPosition, contactRotation);
         }
     }
 }
