@@ -9,7 +9,7 @@ public class ad_controller : MonoBehaviour {
 	/// <summary>
 	/// 0 before any change, 1 hidden, 2 shown; Show and Hide run only when this changes.
 	/// </summary>
-	private int cho = 0;
+	private int bannerState = 0;
 	private bool chage = true;
 
 	// Use this for initialization
@@ -26,18 +26,18 @@ public class ad_controller : MonoBehaviour {
 		    Application.loadedLevelName == "comet_clash" || 
 		    Application.loadedLevelName == "0_game_intial") {
 			if(Time.timeScale == 0f){
-				if(cho != 2){
+				if(bannerState != 2){
 					bannerView.Show ();
 					bannerView_2.Show ();
-				} cho = 2;
-			}else{ if(cho != 1){
+				} bannerState = 2;
+			}else{ if(bannerState != 1){
 					bannerView.Hide ();
 					bannerView_2.Hide ();
-				} cho = 1;}
-		}else{ if(cho != 2){
+				} bannerState = 1;}
+		}else{ if(bannerState != 2){
 				bannerView.Show ();
 				bannerView_2.Show ();
-			} cho = 2;}
+			} bannerState = 2;}
 
 	}
 	 
