@@ -1069,7 +1069,6 @@ public class game_engine : MonoBehaviour {
 			MasterAudio.PlaySoundAndForget("create");
 			
             rainbows[rainbow_num] = (GameObject)Instantiate(GO_rainbow, randomV3inPivot("p1"), Quaternion.identity);
-			;
 			rainbows[rainbow_num].name = "rainbow";
 			ball_amount++;
 			rainbow_num++;
@@ -1115,7 +1114,6 @@ public class game_engine : MonoBehaviour {
 			MasterAudio.PlaySoundAndForget("create");
 			
 			rainbows_p2[rainbow_num_p2] = (GameObject)Instantiate(GO_rainbow,randomV3inPivot("p2"), Quaternion.identity);
-			;
 			rainbows_p2[rainbow_num_p2].name="rainbow_p2";
 			
 			ball_amount_p2++;
@@ -1129,7 +1127,6 @@ public class game_engine : MonoBehaviour {
 			MasterAudio.PlaySoundAndForget("create");
 			
 			err_comets_p2[err_goNum_p2] = (GameObject)Instantiate(comet,randomV3inPivot("p2"), Quaternion.identity);
-			;
 			err_comets_p2[err_goNum_p2].name="wrong_p2";
 			err_comets_p2[err_goNum_p2].tag="p2";
 			
@@ -1150,7 +1147,6 @@ public class game_engine : MonoBehaviour {
 			MasterAudio.PlaySoundAndForget("create");
 			
 			comets_p2[goNum_p2] = (GameObject)Instantiate(comet,randomV3inPivot("p2"), Quaternion.identity);
-			;
 			comets_p2[goNum_p2].name=(goNum_p2+1).ToString()+"_p2";
 			comets_p2[goNum_p2].GetComponentInChildren<TextMesh>().text=(goNum_p2+1).ToString();
 			comets_p2[goNum_p2].tag="p2";
