@@ -23,7 +23,7 @@ public class gui_fade_out : MonoBehaviour {
 		// "t" will ping-pong 0 &  fadeTime
 		float  t = Mathf.PingPong(Time.time, fadeTime)/fadeTime;
 		// use "t" to lerp the colours
-		item.GetComponent<UnityEngine.UI.Image>().color = Color.Lerp(currentColor,  ColorToFade, t);
+		item.GetComponent<Image>().color = Color.Lerp(currentColor,  ColorToFade, t);
 
 	}
 }

@@ -41,7 +41,7 @@ public class universe_high : MonoBehaviour {
 		
 	}
 
-	public System.Collections.IEnumerator ISetData() {
+	public IEnumerator ISetData() {
 
 		Dictionary<string, string> headers = new Dictionary<string, string> ();
 		// Matches the key=value&key=value body built below.
