@@ -24,8 +24,8 @@ public static class Scoreboard
 						entries.Add((form["name"], score, form["speak"]));
 						return Results.Text("uploaded");
 					case "get_score":
-						var high = entries.OrderByDescending(e => e.score).Take(1).Select(e => new { e.name, e.score, e.speak });
-						return Results.Json(high.Any() ? new { high = high.First() } : new object());
+						var high = entries.OrderByDescending(e => e.score).Select(e => new { e.name, e.score, e.speak }).FirstOrDefault();
+						return Results.Json(high != null ? new { high } : new object());
 					case "score_order":
 						return Results.Text((1 + entries.Count(e => e.score > score)).ToString());
 					default:
